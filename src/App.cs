@@ -1,4 +1,7 @@
 public class App : UnityEngine.MonoBehaviour {
+  // The ids that WordCrow.OpenApp takes.
+  public enum APP { QUIZZER = 0, DB_MANAGER, LISTBOX, SCORESHEET, LOST_SLOTS, CHESSWORDS, TILEBAG_EDITOR, WORD_JUDGE = 7, DICTIONARY, CLOCK, MENU = 10, BOARD_EDITOR, RESULT_SLIP, CROSSWORD, CAWPAIR }
+
   /*
   * APP
   * This is the main app class. Any one thing the user does on the app counts as an "app", and this is the script that handles all of that.

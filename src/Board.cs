@@ -55,12 +55,14 @@ public class Board : SaveData
         height = board.height;
         starterX = board.starterX;
         starterY = board.starterY;
-        // Init uses the copied width and height, so they must be set first; text, color and usage
-        // index are not carried over by the square copy.
+        // Init uses the copied width and height, so they must be set first; the square copy leaves
+        // out the usage index, which is copied after it.
         Init();
+        usedSquares = new List<BoardSquareInfo>(board.usedSquares);
         for(int i = 0; i < width; i++){
             for(int j = 0; j < height; j++){
                 squares[i,j] = new BoardSquareInfo(board.squares[i,j]);
+                squares[i,j].usageIndex = board.squares[i,j].usageIndex;
             }
         }
     }
@@ -156,8 +158,8 @@ public class Board : SaveData
     }
 
     /// <summary>
-    /// Reads from index 0 whatever startIndex is, so the list must start at the header. Usages are
-    /// added to the existing list rather than replacing it.
+    /// Reads from index 0 whatever startIndex is, so the list must start at the header. Usages
+    /// replace the existing list.
     /// </summary>
     public override void LoadStrings(string[] list, int startIndex){
         width = int.Parse(list[0]);
@@ -166,6 +168,7 @@ public class Board : SaveData
         starterY = int.Parse(list[3]);
         int un = int.Parse(list[4]);
         Init(width, height);
+        usedSquares.Clear();
         int ind = 0 + 5;
         for(int i = 0; i < un; i++){
             // Usage lines must come before the cell lines, matching the save order.

@@ -7,6 +7,7 @@ public class BoardEditor : App {
 
     // Board setup
     saveFolder = UnityEngine.Application.persistentDataPath + "/Boards/";
+    System.IO.Directory.CreateDirectory(saveFolder);
     activeBoard = new Board();
     squarePool = new System.Collections.Generic.List<BoardSquare>();
     savedBoards = new System.Collections.Generic.List<Board>();
@@ -70,6 +71,7 @@ public class BoardEditor : App {
       // create the boxes
       newObj = UnityEngine.GameObject.Instantiate(squareTypePrefab.gameObject, squareTypeContent);
       typeButtons[i] = newObj.GetComponent<GUIObject>();
+      typeButtons[i].index = i;
       // Copy the loop variable so each listener captures its own index rather than the final value
       // of i.
       int index = i;
@@ -189,9 +191,29 @@ public class BoardEditor : App {
     SyncSquares();
   }
 
+  /// <summary>
+  /// Cells name their usage by index, so those after the deleted one move down with it; cells of the
+  /// deleted one take the first.
+  /// </summary>
   public void DeleteSquare()
   {
-
+    if (squareAdditionSelected != null)
+    {
+      int removed = squareAdditionSelected.index;
+      activeBoard.usedSquares.RemoveAt(removed);
+      if (activeBoard.squares != null)
+      {
+        foreach (BoardSquareInfo cell in activeBoard.squares)
+        {
+          if (cell.usageIndex > removed)
+            cell.usageIndex--;
+          else if (cell.usageIndex == removed)
+            cell.usageIndex = 0;
+        }
+      }
+      squareAdditionSelected = null;
+      SyncSquares();
+    }
   }
 
   public void SyncSquares()
@@ -215,6 +237,7 @@ public class BoardEditor : App {
         int index = i;
         temp.buttons[0].onClick.AddListener(delegate{UsedSquareClicked(index);});
       }
+      temp.Active(true);
       temp.rects[0].anchoredPosition = new UnityEngine.Vector2(i * usedSquarePrefabSize.x, 0);
       temp.images[1].color = info.color;
       temp.images[0].color = UnityEngine.Color.white;
@@ -395,6 +418,10 @@ public class BoardEditor : App {
         }
       }else
       {
+        // A new name gets its own Board, so the entry shows that name.
+        Board saved = new Board(filename);
+        saved.Overwrite(activeBoard);
+        activeBoard = saved;
         savedBoardNames.Add(filename);
         savedBoards.Add(activeBoard);
       }
@@ -403,9 +430,20 @@ public class BoardEditor : App {
     }
   }
 
+  /// <summary>
+  /// Deletes the saved board named in the file name field, its file and its entry.
+  /// </summary>
   public void DeleteBoard()
   {
-
+    string filename = filenameInput.text;
+    int foundIndex = savedBoardNames.IndexOf(filename);
+    if (foundIndex >= 0)
+    {
+      System.IO.File.Delete(saveFolder + filename + ".txt");
+      savedBoardNames.RemoveAt(foundIndex);
+      savedBoards.RemoveAt(foundIndex);
+      SyncSaveFiles();
+    }
   }
 
   public void LoadBoard()
@@ -493,6 +531,7 @@ public class BoardEditor : App {
         int index = i;
         temp.buttons[0].onClick.AddListener(delegate {ButtonClicked(index, "S");});
       }
+      temp.index = i;
 
       // Each board records its list position, which SaveBoard compares against and selections use
       // to find names.

@@ -71,6 +71,9 @@ public class CawPair : App
             playerResultPrefab.Active(false);
             pairingsBoxPrefab.Active(false);
 
+            backButton.buttons[0].onClick.AddListener(() => {
+                wordCrow.OpenApp((int)App.APP.MENU);
+            });
             manageRoundsButton.buttons[0].onClick.AddListener(() => {
                 if(activeTourney != null){ roundManagerWindow.Active(true); }
             });
@@ -373,10 +376,10 @@ public class CawPair : App
         // Only the first option pairs players, in list order: 0 with 1, 2 with 3 and so on. Any
         // other option adds nothing.
         if(roundPairOptionSelected == 0){
-            for(int i = 0; i < round.players.Length; i+= 2){
+            for(int i = 0; i + 1 < round.players.Length; i+= 2){
                 RoundGame game = new RoundGame();
                 game.starter = round.players[i];
-                // With an odd number of players the last pair reads past the end of the array.
+                // With an odd number of players the last one is left unpaired.
                 game.responder = round.players[i+1];
                 round.games.Add(game);
             }
@@ -400,9 +403,12 @@ public class CawPair : App
     }
 
     /// <summary>
-    /// Clicking the selected row again deselects it; a negative index clears the selection.
+    /// Clicking the selected row again deselects it; a negative index clears the selection. The
+    /// selected round is the active round, which PairRound pairs.
     /// </summary>
     public void RoundDetailsClicked(int ind){
+        activeTourney.activeRound = ind >= 0 && (roundDetailsSelected == null || roundDetailsSelected.index != ind) ? activeTourney.rounds[ind] : null;
+        SyncRounds();
         if(roundDetailsSelected != null){
             roundDetailsSelected.images[0].gameObject.SetActive(false);
             if(roundDetailsSelected.index == ind){

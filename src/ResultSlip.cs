@@ -149,14 +149,22 @@ public class ResultSlip : App
 		newObject.SetActive(true);
 		// StartCall runs on every add, so a reused banner is reset as well as a new one.
 		newBox.StartCall(this);
+		newBox.ToggleWLD(viewMode_WinLose);
+		SyncBoxes();
+	}
+
+	/// <summary>
+	/// Lays the banners out left to right in list order, with the add and delete boxes after them.
+	/// </summary>
+	public void SyncBoxes()
+	{
 		int i;
 		for (i = 0; i < boxes.Count; i++)
 		{
-			boxes[i].ToggleDeletion(false);
+			boxes[i].ToggleDeletion(deletionActive);
 			boxes[i].mainRect.anchoredPosition = new Vector2(boxWidth * i, 0);
 			boxes[i].boxIndex = i;
 		}
-		newBox.ToggleWLD(viewMode_WinLose);
 		// After the loop i equals boxes.Count, so the add box sits right after the last banner,
 		// e.g. 3 banners put it at 3 * boxWidth.
 		addButton.rects[0].anchoredPosition = new Vector2(boxWidth * i, 0);
@@ -213,11 +221,19 @@ public class ResultSlip : App
 	}
 
 	/// <summary>
-	/// In win/loss mode a click cycles the result; otherwise it changes the icon.
+	/// In delete mode a click removes the banner into the pool and the rest close up; otherwise, in
+	/// win/loss mode it cycles the result, and else it changes the icon.
 	/// </summary>
 	public void ButtonClicked(ResultBannerBox box)
 	{
-		if (box.wldMode)
+		if (deletionActive)
+		{
+			boxes.Remove(box);
+			pool.Add(box);
+			box.gameObject.SetActive(false);
+			SyncBoxes();
+		}
+		else if (box.wldMode)
 		{
 			box.ToggleWinStatus();
 		}

@@ -85,6 +85,7 @@ public class SaveFileManager : MonoBehaviour {
 
             //Both cases
             savefiles[i].index = i; //Sync index
+            box.index = i;
             // Reused rows are reactivated and their selection highlight cleared, since any row may
             // have been hidden or selected before.
             boxObject.SetActive(true);

@@ -374,3 +374,14 @@ public class SearchFilter {
         }
     }
 }
+
+//In the order of SearchFilterCommandString; CommandCount stays last
+public enum SearchFilterCommand {
+    Anagram, Subanagram, Pattern, Contains, Length, Value, NumAnagrams, Vowels, Consonants, LightConsonants, HeavyConsonants,
+    Order, FrontHook, BackHook, FrontInner, BackInner, Seen, Right, Wrong, Score, Rank, Last, Definition, Tag, CommandCount
+}
+
+//In the order of SearchFilterOperatorString; OpCount stays last
+public enum SearchFilterOperator {
+    Less, LessEqual, MoreEqual, Equal, Range, More, OpCount
+}

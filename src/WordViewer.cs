@@ -55,6 +55,7 @@ public class WordViewer : App
     public override void ShutdownCall()
     {
         base.ShutdownCall();
+        wordCrow.quizzer.Pause(false);
     }
 
     public override void AssignObjects()
