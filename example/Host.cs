@@ -144,7 +144,7 @@ public class Host
         Transform t = go.transform.parent;
         for (int i = path.Length - 2; i >= 0; i--)
         {
-            while (t != null && t.name != path[i])
+            while (t != null && t.name != path[i] && Label(t.gameObject) != path[i])
                 t = t.parent;
             if (t == null)
                 return false;

@@ -579,7 +579,7 @@ public class Quizzer : App {
             if ( activeProfile.wrongPerQuiz > 0 ) { // only lose based on wrongs if it is enabled, otherwise ignore
                 if ( wrongAnswersQuiz >= activeProfile.wrongPerQuiz ) { // lose if too many wrong
                     QuizLost();
-                    break;
+                    yield break;
                 }
             }
 
@@ -770,10 +770,10 @@ public class Quizzer : App {
                         }
                         else {
                             // A wrong guess flashes red, then the tiles go back to the rack and
-                            // the same anagram waits again with the divider blocker lowered.
+                            // the same anagram waits again with the divider blocker lowered; the
+                            // wrong result stays, so that the word found next counts half.
                             yield return CorrectResultCRT( false );
                             ReturnTiles();
-                            result = 0;
                             awaitingAnswer = true;
                             dividerBlocker.gameObject.SetActive( false );
                         }
@@ -805,8 +805,8 @@ public class Quizzer : App {
             correctCounterText.SetText( activeQuiz.correct.ToString() );
             wrongCounterText.SetText( activeQuiz.wrong.ToString() );
         }
-        // Only a full run reaches this header; the lost, timeout and back paths call QuizComplete
-        // themselves, and StopAllCoroutines there ends this coroutine.
+        // Only a full run reaches this header; the lost path leaves the coroutine above, and the
+        // timeout and back paths call QuizComplete themselves, whose StopAllCoroutines ends it.
         if ( activeQuiz.qnNumber >= activeQuiz.numQuestions ) {
             quizComp_Header.SetText( "Quiz Complete!" );
             QuizComplete();
