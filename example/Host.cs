@@ -173,22 +173,48 @@ public class Host
         return sb.ToString();
     }
 
+    // A line for each object that shows anything itself or in its childless children.
     static void ShowTree(GameObject go, StringBuilder sb)
     {
-        if (!go.activeSelf)
-            return;
-        Transform parent = go.transform.parent;
         if (go.GetComponent<App>() != null)
             sb.AppendLine("== " + go.name + " ==");
+        List<string> items = new List<string> { Item(go) };
+        List<GameObject> inner = new List<GameObject>();
+        for (int i = 0; i < go.transform.childCount; i++)
+        {
+            GameObject child = go.transform.GetChild(i).gameObject;
+            if (child.activeSelf)
+                (Leaf(child) ? items : null)?.Add(Item(child));
+            if (child.activeSelf && !Leaf(child))
+                inner.Add(child);
+        }
+        items.RemoveAll(string.IsNullOrEmpty);
+        if (items.Count > 0)
+            sb.AppendLine("  " + go.name + ": " + string.Join("  ", items));
+        foreach (GameObject child in inner)
+            ShowTree(child, sb);
+    }
+
+    // Without visible children, or with only the label of a button.
+    static bool Leaf(GameObject go)
+    {
+        for (int i = 0; i < go.transform.childCount; i++)
+            if (go.transform.GetChild(i).gameObject.activeSelf && go.transform.GetChild(i).name != "Label")
+                return false;
+        return true;
+    }
+
+    static string Item(GameObject go)
+    {
         TMP_Text text = go.GetComponent<TMP_Text>();
         TMP_InputField input = go.GetComponent<TMP_InputField>();
         if (input != null)
-            sb.AppendLine("  " + parent.name + "/" + go.name + " [" + input.text.Replace("\n", "\\n") + "]");
-        else if (go.GetComponent<Button>() != null)
-            sb.AppendLine("  <" + (string.IsNullOrEmpty(Label(go)) ? go.name : Label(go)) + ">");
-        else if (text != null && text.text.Length > 0 && parent.GetComponent<Button>() == null && parent.GetComponent<TMP_InputField>() == null)
-            sb.AppendLine("  " + parent.name + "/" + go.name + ": " + text.text.Replace("\n", " | "));
-        for (int i = 0; i < go.transform.childCount; i++)
-            ShowTree(go.transform.GetChild(i).gameObject, sb);
+            return go.name + "[" + input.text.Replace("\n", "\\n") + "]";
+        if (go.GetComponent<Button>() != null || go.GetComponent<IPointerDownHandler>() != null)
+            return "<" + (string.IsNullOrEmpty(Label(go)) ? go.name : Label(go)) + ">";
+        string shown = text == null ? Label(go) : text.text;
+        if (!string.IsNullOrEmpty(shown) && go.transform.parent.GetComponent<Button>() == null)
+            return go.name + "=" + shown.Replace("\n", " | ");
+        return null;
     }
 }

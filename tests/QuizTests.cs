@@ -90,14 +90,10 @@ public class QuizTests
     }
 
     [Fact]
-    public void MarksSkipsAndRackControlsResolveOrRearrangeTheWords()
+    public void RackControlsRearrangeTheTilesAndAMarkOrASkipResolvesOneWord()
     {
         using World w = new World(portrait: true);
-        w.StartQuiz(new[] { "eat", "tea", "ate", "eta", "toenail", "elation" }, "type NumQuestions 2");
-        if (w.Rack() != "AEILNOT")
-        {
-            w.Do("press Skip All", "frames 200");
-        }
+        w.StartQuiz(new[] { "toenail", "elation" }, "type NumQuestions 1");
         Assert.Equal("AEILNOT", w.Rack());
         Assert.Equal(2, w.All<DragTile>("RackArea").Select(t => t.rect.anchoredPosition.y).Distinct().Count());
         w.Do("press Single Row");
@@ -110,14 +106,21 @@ public class QuizTests
         Assert.Equal(("", 0), (w.Text("AnswerArea/Answer"), w.All<DragTile>("RackArea").Count(t => t.selected)));
 
         w.Do("press Correct", "frames 30", "press Skip", "frames 60");
-        Assert.Equal((1, true), (new[] { "TOENAIL", "ELATION" }.Sum(x => w.Word(x).correct), new[] { "TOENAIL", "ELATION" }.Any(x => w.Word(x).skipped)));
+        Word[] words = { w.Word("TOENAIL"), w.Word("ELATION") };
+        Assert.Equal((1, 1, "1"), (words.Sum(x => x.correct), words.Count(x => x.skipped), w.Text("Skips")));
+    }
 
-        if (w.Visible("QuizComplete"))
-            w.Do("press Repeat");
-        if (w.Rack() != "AET")
-            w.Do("press Wrong All", "frames 80");
-        w.Do("press Correct All", "frames 200");
-        Assert.Equal(4, new[] { "EAT", "TEA", "ATE", "ETA" }.Count(x => w.Word(x).quizAnswer && !w.Word(x).skipped));
+    [Fact]
+    public void MarkingOrSkippingAllResolvesTheRestOfTheQuestion()
+    {
+        using World w = new World();
+        w.StartQuiz(new[] { "eat", "tea", "ate", "eta" }, "type NumQuestions 1");
+        w.Do("key EAT", "frames 30", "press Correct All", "frames 200");
+        Assert.Equal(("1", 4), (w.Text("QuizComplete/Correct"), w.WordCrow.activeDatabase.words.Count(x => x.correct == 1)));
+        w.Do("press Repeat", "press Wrong All", "frames 200");
+        Assert.Equal(("1", 4), (w.Text("QuizComplete/Wrong"), w.WordCrow.activeDatabase.words.Count(x => x.wrong == 1)));
+        w.Do("press Repeat", "press Skip All", "frames 200");
+        Assert.Equal(("4", 4), (w.Text("Skips"), w.WordCrow.activeDatabase.words.Count(x => x.skipped && x.quizzed == 3)));
     }
 
     [Fact]

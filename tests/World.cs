@@ -79,6 +79,22 @@ public sealed class World : IDisposable
 
     public Word Word(string word) => WordCrow.activeDatabase.words.Find(x => x.word == word);
 
+    // A component on an object of that name anywhere in the scene, shown or not.
+    public T Hidden<T>(string name) where T : Component => Search<T>(host.scene.canvas, name);
+
+    static T Search<T>(Transform t, string name) where T : Component
+    {
+        if (t.name == name && t.GetComponent<T>() != null)
+            return t.GetComponent<T>();
+        for (int i = 0; i < t.childCount; i++)
+        {
+            T found = Search<T>(t.GetChild(i), name);
+            if (found != null)
+                return found;
+        }
+        return null;
+    }
+
     public void Dispose()
     {
         Directory.Delete(data, true);
