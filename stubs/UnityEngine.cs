@@ -48,7 +48,7 @@ namespace UnityEngine
                 bool engine = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || typeof(Events.UnityEventBase).IsAssignableFrom(f.FieldType))
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Events.UnityEventBase).IsAssignableFrom(f.FieldType))
                         continue;
                     if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)
                         continue;
