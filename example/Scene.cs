@@ -38,7 +38,7 @@ public class Scene
         wc.consPrefab = Image("UnderConstruction", scene.prefabs).gameObject;
         Text("Label", wc.consPrefab.transform, "Under Construction");
         wc.squarePrefab = Square("Square", scene.prefabs, 40).gameObject;
-        wc.dragTilePrefab = Tile("Tile", scene.prefabs, 60).gameObject;
+        wc.dragTilePrefab = Tile(Rect("Tile", scene.prefabs, 60, 60)).gameObject;
 
         wc.apps = new App[15];
         wc.apps[(int)App.APP.MENU] = scene.AddApp<CrowsNest>("CrowsNest", Menu);
@@ -179,11 +179,7 @@ public class Scene
             Button("vSave", complete.transform, "Save Remarks") };
         GUIObject view = Gui("WordView", columns, 600, 600);
         view.rects = new[] { view.transform, Rect("Content", view.transform) };
-        DragTile viewTile = view.gameObject.AddComponent<DragTile>();
-        viewTile.rect = view.transform;
-        viewTile.image = view.gameObject.AddComponent<Image>();
-        viewTile.letterText = Text("Letter", view.transform);
-        viewTile.numberText = Text("Number", view.transform);
+        Tile(view.transform);
 
         GUIObject regen = Gui("RegenPrompt", r);
         regen.texts = new[] { Text("Question", regen.transform, "Regenerate the quiz with:") };
@@ -418,9 +414,9 @@ public class Scene
         return square;
     }
 
-    static DragTile Tile(string name, Transform parent, float size)
+    static DragTile Tile(RectTransform rect)
     {
-        DragTile tile = Rect(name, parent, size, size).gameObject.AddComponent<DragTile>();
+        DragTile tile = rect.gameObject.AddComponent<DragTile>();
         tile.rect = tile.transform;
         tile.image = tile.gameObject.AddComponent<Image>();
         tile.letterText = Text("Letter", tile.transform);

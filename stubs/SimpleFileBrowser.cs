@@ -6,7 +6,7 @@ namespace SimpleFileBrowser
 {
     public static class FileBrowser
     {
-        public enum PickMode { Files, Folders, FilesAndFolders }
+        public enum PickMode { Files }
 
         public static bool Success { get; private set; }
         public static string[] Result { get; private set; }

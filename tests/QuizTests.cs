@@ -33,6 +33,27 @@ public class QuizTests
     }
 
     [Fact]
+    public void AQuestionPriorityPicksAlphagramsByTheirWordsStatisticHighLowOrZero()
+    {
+        using World w = new World();
+        w.StartQuiz(new[] { "CAT___0_0_0_0_2_0_0_100", "DOG___0_0_0_0_0_0_0_200", "PIG___0_0_0_0_1_0_0_0" },
+            "type NumQuestions 1", "press Next", "press QnOpt/Quizzed");
+        Assert.Equal("ACT", w.Rack());
+        string Again(params string[] settings)
+        {
+            w.Do("press End Quiz", "press QuizComplete/Back");
+            w.Do(settings);
+            w.Do("press Start");
+            return w.Rack();
+        }
+        Assert.Equal("DGO", Again("press Low"));
+        Assert.Equal("DGO", Again("press QnOpt/Time"));
+        Assert.Equal("GIP", Again("press High"));
+        Assert.Equal("DGO", Again("press Zero", "press QnOpt/Quizzed", "press Prev", "type NumQuestions 3"));
+        Assert.Equal("1/1", w.Text("QuestionNumber/Text"));
+    }
+
+    [Fact]
     public void AnswersByTilesAndKeysCountAndAWrongOneFlashesForARetry()
     {
         using World w = new World();
