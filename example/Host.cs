@@ -212,9 +212,8 @@ public class Host
             return go.name + "[" + input.text.Replace("\n", "\\n") + "]";
         if (go.GetComponent<Button>() != null || go.GetComponent<IPointerDownHandler>() != null)
             return "<" + (string.IsNullOrEmpty(Label(go)) ? go.name : Label(go)) + ">";
-        string shown = text == null ? Label(go) : text.text;
-        if (!string.IsNullOrEmpty(shown) && go.transform.parent.GetComponent<Button>() == null)
-            return go.name + "=" + shown.Replace("\n", " | ");
-        return null;
+        if (text == null || go.name == "Label")
+            return text == null ? Label(go)?.Replace("\n", " ") : null;
+        return text.text.Length > 0 ? go.name + "=" + text.text.Replace("\n", " | ") : null;
     }
 }

@@ -419,7 +419,7 @@ public class Scene
         DragTile tile = rect.gameObject.AddComponent<DragTile>();
         tile.rect = tile.transform;
         tile.image = tile.gameObject.AddComponent<Image>();
-        tile.letterText = Text("Letter", tile.transform);
+        tile.letterText = Text("Label", tile.transform);
         tile.numberText = Text("Number", tile.transform);
         return tile;
     }
