@@ -71,9 +71,9 @@ public class WordCrow : MonoBehaviour
     public void GenerateQuiz(QuizSettingsProfile prof)
     {
         lastProfile = prof;
-        List<Alphagram> pool = new List<Alphagram>(activeListbox != null ? activeListbox.alphagrams : activeDatabase.alphagrams);
         // Shuffled first, so that equal statistics come in random order.
-        pool = pool.OrderBy(a => Random.Range(0, int.MaxValue)).ToList();
+        List<Alphagram> pool = (activeListbox != null ? activeListbox.alphagrams : activeDatabase.alphagrams)
+            .OrderBy(a => Random.Range(0, int.MaxValue)).ToList();
 
         int priority = prof.questionPriority;
         if (priority != QuizSettings.QN_NULL)
