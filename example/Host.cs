@@ -85,13 +85,16 @@ public class Host
                 }
                 break;
             case "file":
-                FileBrowser.Answer(line.Trim().Substring(4).Trim());
+                string path = line.Trim().Substring(4).Trim();
+                if (!File.Exists(path))
+                    return "no such file: " + path + "\n";
+                FileBrowser.Answer(path);
                 break;
             case "cancel":
                 FileBrowser.Answer(null);
                 break;
             case "open":
-                scene.wordCrow.OpenApp((int)Enum.Parse<App.APP>(words[1]), true, false);
+                scene.wordCrow.OpenApp((int)Enum.Parse<App.APP>(words[1]), false, true);
                 break;
             case "frames":
                 for (int i = 1; i < int.Parse(words[1]); i++)

@@ -263,6 +263,7 @@ public class BoardEditor : App {
     // Rebuilding the list leaves nothing selected, so deletion is hidden until a square is clicked
     // again.
     squareDelete.gameObject.SetActive(false);
+    squareAdditionSelected = null;
   }
 
   public void UsedSquareClicked(int ind)
@@ -479,6 +480,7 @@ public class BoardEditor : App {
 
         activeBoard = b;
         SyncBoard();
+        SyncSquares();
 
         managerScreen.Active(false);
       }
@@ -491,6 +493,7 @@ public class BoardEditor : App {
     {
       activeBoard = Utility.GenerateBoard(DEFAULTS[defaultSelected.index]);
       SyncBoard();
+      SyncSquares();
       defaultMenu.Active(false);
     }
   }

@@ -1006,12 +1006,12 @@ public class Quizzer : App {
     /// </summary>
     public void ShuffleTiles() {
         List<string> letters = new List<string>();
-        for(int i = 0; i < tiles.Count; i++ ) {
+        for(int i = 0; i < tiles.Count && tiles[i].gameObject.activeSelf; i++ ) {
             if ( !tiles[i].selected ) { // only non-used tiles
                 letters.Add( tiles[i].letter );
             }
         }
-        for(int i = 0; i < tiles.Count; i++ ) {
+        for(int i = 0; i < tiles.Count && tiles[i].gameObject.activeSelf; i++ ) {
             if ( !tiles[i].selected ) {
                 // Random.Range with ints excludes the upper bound, so ind always indexes a letter
                 // still in the list.
@@ -1046,7 +1046,7 @@ public class Quizzer : App {
         int j;
         int ind = 0;
         for ( int i = 0; i < answerWord.Length; i++ ) {
-            for ( j = 0; j < tiles.Count; j++ ) { // check for a tile that is not currently selected and matches letter
+            for ( j = 0; j < tiles.Count && tiles[j].gameObject.activeSelf; j++ ) { // check for a tile that is not currently selected and matches letter
                 if ( !tiles[j].selected && tiles[j].letter[0] == answerWord[ind] ) {
                     tiles[j].SetAlpha( 0.5f );
                     tiles[j].selected = true;
@@ -1540,7 +1540,7 @@ public class Quizzer : App {
             int i;
             char let = Utility.KeyCodeToLetterChar( code );
             if ( let >= 'A' && let <= 'Z' ) {
-                for ( i = 0; i < tiles.Count; i++ ) {
+                for ( i = 0; i < tiles.Count && tiles[i].gameObject.activeSelf; i++ ) {
                     if ( tiles[i].letter[0] == let && !tiles[i].selected ) {
                         TileDown( tiles[i] );
                         return;

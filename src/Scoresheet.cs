@@ -292,6 +292,7 @@ public class Scoresheet : App
 				int lastInd = numberBoxPool.Count - 1;
 				indexBox = numberBoxPool[lastInd];
 				numberBoxPool.RemoveAt(lastInd);
+				indexBox.buttons[0].gameObject.SetActive(deletionActive);
 				// DeleteRow adds left then right, so taking from the end gives right first; the
 				// first pooled box taken becomes this row's left.
 				lastInd = moveBoxPool.Count;

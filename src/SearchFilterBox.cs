@@ -375,10 +375,10 @@ public class SearchFilter {
     }
 }
 
-//In the order of SearchFilterCommandString; CommandCount stays last
+//Text commands come before Length, number commands from Length on; CommandCount stays last
 public enum SearchFilterCommand {
-    Anagram, Subanagram, Pattern, Contains, Length, Value, NumAnagrams, Vowels, Consonants, LightConsonants, HeavyConsonants,
-    Order, FrontHook, BackHook, FrontInner, BackInner, Seen, Right, Wrong, Score, Rank, Last, Definition, Tag, CommandCount
+    Anagram, Subanagram, Pattern, Contains, Definition, Tag, Length, Value, NumAnagrams, Vowels, Consonants, LightConsonants, HeavyConsonants,
+    Order, FrontHook, BackHook, FrontInner, BackInner, Seen, Right, Wrong, Score, Rank, Last, CommandCount
 }
 
 //In the order of SearchFilterOperatorString; OpCount stays last

@@ -45,6 +45,7 @@ public class BoardEditorTests
         w.Do("open BOARD_EDITOR", "press +", "press Void", "press Add Square", "press Square Back", "type FilenameInput mine", "press Save");
         Assert.Equal("Saved Board!", w.Text("Popup/Message"));
         w.Do("press OK", "press Defaults", "press Standard", "press Load Default", "type FilenameInput std", "press Save", "press OK");
+        Assert.Equal(5, w.All<GUIObject>("SquareParent").Count(g => g.name == "SquarePrefab(Clone)"));
         string[] std = Saved(w, "std");
         Assert.Equal(new[] { "15", "15", "7", "7", "5" }, std.Take(5));
         int[] cells = std.Skip(10).Select(int.Parse).ToArray();
@@ -61,7 +62,9 @@ public class BoardEditorTests
 
         w.Do("press Clear", "type FilenameInput cleared", "press Save", "press OK");
         Assert.All(Saved(w, "cleared").Skip(10), c => Assert.Equal("0", c));
-        w.Do("press Manager", "press BoardSaveBar(Clone)#1", "press Delete Board");
+        w.Do("press Manager", "press BoardSaveBar(Clone)#1", "press Load Board");
+        Assert.Equal(1, w.All<GUIObject>("SquareParent").Count(g => g.name == "SquarePrefab(Clone)"));
+        w.Do("press Manager", "press Delete Board");
         Assert.False(File.Exists(Path.Combine(w.data, "Boards", "mine.txt")));
         Assert.Equal(new[] { "std", "cleared" }, w.All<GUIObject>("ManagerScreen/Content").Where(g => g.name == "BoardSaveBar(Clone)").Select(g => g.texts[0].text));
     }

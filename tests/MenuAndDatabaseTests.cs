@@ -87,6 +87,8 @@ public class MenuAndDatabaseTests
 
         w.Do("press FilterRow1/Operator", "press >=", "type FilterRow1/Input 4x");
         Assert.Equal((4, true, ""), (row.filter.firstNumber, row.filter.useNumber, w.Text("FilterRow1/Warning")));
+        w.Do("press FilterRow1/Command", "press Definition Contains", "type FilterRow1/Input noun");
+        Assert.Equal(("NOUN", false, "", false), (w.Field("FilterRow1/Input"), row.filter.useNumber, w.Text("FilterRow1/Warning"), w.Visible("FilterRow1/Operator")));
 
         w.Do("press FilterRow1/Or", "press FilterRow1/Not");
         Assert.Equal((false, true), (row.filter.and, row.filter.not));

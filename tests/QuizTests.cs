@@ -114,7 +114,7 @@ public class QuizTests
     public void RackControlsRearrangeTheTilesAndAMarkOrASkipResolvesOneWord()
     {
         using World w = new World(portrait: true);
-        w.StartQuiz(new[] { "toenail", "elation" }, "type NumQuestions 1");
+        w.StartQuiz(new[] { "TOENAIL___0_0_0_0_1_0_0_0", "ELATION___0_0_0_0_1_0_0_0", "ate" }, "type NumQuestions 1", "press Next", "press QnOpt/Quizzed");
         Assert.Equal("AEILNOT", w.Rack());
         Assert.Equal(2, w.All<DragTile>("RackArea").Select(t => t.rect.anchoredPosition.y).Distinct().Count());
         w.Do("press Single Row");
@@ -129,6 +129,9 @@ public class QuizTests
         w.Do("press Correct", "frames 30", "press Skip", "frames 60");
         Word[] words = { w.Word("TOENAIL"), w.Word("ELATION") };
         Assert.Equal((1, 1, "1"), (words.Sum(x => x.correct), words.Count(x => x.skipped), w.Text("Skips")));
+
+        w.Do("press QuizComplete/Back", "press Low", "press Start", "press Shuffle", "key AA");
+        Assert.Equal(("AET", "A"), (string.Concat(w.Rack().OrderBy(c => c)), w.Text("AnswerArea/Answer")));
     }
 
     [Fact]

@@ -24,6 +24,8 @@ public class ToolTests
         Assert.Equal(("QI", "21", 21), (w.Field("LeftBoxes/Move#2"), w.Text("NumberBox(Clone)/Number#21"), w.All<Button>("Numbers").Count(b => b.name == "DeleteRow")));
         w.Do("press Cancel");
         Assert.False(w.Visible("DeleteRow"));
+        w.Do("press Numbers/+");
+        Assert.False(w.Visible("DeleteRow"));
 
         TMP_Text[] tiles = w.All<TMP_Text>("TileTracker");
         Assert.Equal(100, tiles.Length);
