@@ -211,7 +211,6 @@ public class BoardEditor : App {
             cell.usageIndex = 0;
         }
       }
-      squareAdditionSelected = null;
       SyncSquares();
     }
   }
