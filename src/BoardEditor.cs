@@ -166,17 +166,16 @@ public class BoardEditor : App {
     info.type = (BoardSquareType)(typeSelected.index);
     string tmp = squareBonusInput.text;
     int tmpNum;
-    // An empty field gives bonus 0 and multiplier 1; any other non-numeric text makes int.Parse
-    // throw.
+    // An empty field, or text that is not a number, gives bonus 0 and multiplier 1.
     if (tmp.Length > 0)
-      tmpNum = int.Parse(tmp);
+      tmpNum = int.TryParse(tmp, out tmpNum) ? tmpNum : 0;
     else
       tmpNum = 0;
     info.bonus = tmpNum;
 
     tmp = squareMultInput.text;
     if (tmp.Length > 0)
-      tmpNum = int.Parse(tmp);
+      tmpNum = int.TryParse(tmp, out tmpNum) ? tmpNum : 1;
     else
       tmpNum = 1;
     info.multiplier = tmpNum;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -64,9 +65,9 @@ public class BoardSquareInfo
     }
     public string SaveStringUsage(){
         char c = '_';
-        // Fields are joined with underscores, so a label that contains an underscore is cut off at
-        // the first one on load.
-        string str = "" + ((int)type).ToString() + c + multiplier.ToString() + c + bonus.ToString() + c + color.r.ToString() + c + color.g.ToString() + c + color.b.ToString() + c + text;
+        // Fields are joined with underscores; the label comes last, so one that contains an
+        // underscore is joined back on load.
+        string str = "" + ((int)type).ToString() + c + multiplier.ToString() + c + bonus.ToString() + c + color.r.ToString(CultureInfo.InvariantCulture) + c + color.g.ToString(CultureInfo.InvariantCulture) + c + color.b.ToString(CultureInfo.InvariantCulture) + c + text;
         return str;
     }
     public void LoadString(string str){
@@ -79,8 +80,8 @@ public class BoardSquareInfo
             type = (BoardSquareType)int.Parse(subs[0]);
             multiplier = int.Parse(subs[1]);
             bonus = int.Parse(subs[2]);
-            color = new Color(float.Parse(subs[3]), float.Parse(subs[4]), float.Parse(subs[5]));
-            text = subs[6];
+            color = new Color(float.Parse(subs[3], CultureInfo.InvariantCulture), float.Parse(subs[4], CultureInfo.InvariantCulture), float.Parse(subs[5], CultureInfo.InvariantCulture));
+            text = string.Join("_", subs, 6, subs.Length - 6);
         }
 
     }

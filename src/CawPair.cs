@@ -345,10 +345,10 @@ public class CawPair : App
     public void AddRound(){
 
         int numRounds = 1;
-        // An empty field adds one round, and zero or a negative number is treated as one. Text
-        // that is not a number throws.
+        // An empty field adds one round, and zero, a negative number or text that is not a number
+        // is treated as one.
         if(roundNumberInput.text.Length > 0){
-            numRounds = int.Parse(roundNumberInput.text);
+            numRounds = int.TryParse(roundNumberInput.text, out numRounds) ? numRounds : 1;
             if(numRounds <= 0){ numRounds = 1; }
         }
 
@@ -530,13 +530,11 @@ public class CawPair : App
         string tname = newNameInput.text;
         Tournament newTour = null;
         // A blank name, or one already used in this session, creates nothing, and then the window
-        // stays open.
+        // stays open; so does an empty player list, which leaves the name free.
         if(tname.Length > 0 && !savedTourneyNames.Contains(tname)){
             newTour = new Tournament();
             newTour.name = tname;
             newTour.date = newDateInput.text;
-            savedTourneyNames.Add(tname);
-            savedTourneys.Add(newTour);
         }
         
         if(newTour != null){
@@ -548,12 +546,14 @@ public class CawPair : App
                 yield return wordCrow.wordbank.FileToList(playerNames, newFilepath);
             } else {
                 if(newTextInput.text.Length > 0){
-                    string[] lines = newTextInput.text.Split('\n');
+                    string[] lines = newTextInput.text.Split(new char[]{'\n', '\r'}, StringSplitOptions.RemoveEmptyEntries);
                     playerNames.AddRange(lines);
                 }
             }
 
             if(playerNames.Count > 0){
+                savedTourneyNames.Add(tname);
+                savedTourneys.Add(newTour);
                 newTourneyWindow.Active(false);
                 
                 for(int i = 0; i < playerNames.Count; i++){
@@ -561,15 +561,15 @@ public class CawPair : App
                     TournamentPlayer player = new TournamentPlayer();
                     // Each line is a name, a name and rating split by a comma, or a name and
                     // rating split by an underscore. Only the first two parts are used, and a
-                    // missing or non-numeric rating throws.
+                    // missing or non-numeric rating counts as 0.
                     if(line.Contains(',')){
                         string[] subs = line.Split(',');
                         player.name = subs[0];
-                        player.rating = float.Parse(subs[1]);
+                        float.TryParse(subs[1], out player.rating);
                     } else if(line.Contains('_')){
                         string[] subs = line.Split('_');
                         player.name = subs[0];
-                        player.rating = float.Parse(subs[1]);
+                        float.TryParse(subs[1], out player.rating);
                     } else {
                         player.name = line;
                         player.rating = 0f;
@@ -704,8 +704,8 @@ public class CawPair : App
             newFilepath = FileBrowser.Result[0];
             newTourneyWindow.texts[0].SetText(newFilepath);
         } else {
-            // A cancelled dialog resets the label but leaves the path from any earlier pick in
-            // place.
+            // A cancelled dialog drops any earlier pick along with its label.
+            newFilepath = null;
             newTourneyWindow.texts[0].SetText("Load File");
         }
         yield return null;

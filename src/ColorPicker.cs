@@ -71,10 +71,10 @@ public class ColorPicker : EventReceiver
             string num_s = inputs[i].text;
             if (num_s.Length > 0)
             {
-                // float.Parse throws on text that isn't a number; values outside 0 to 1 or empty
-                // text revert to the current position.
-                float f = float.Parse(num_s);
-                if (f >= 0 && f <= 1f)
+                // Text that isn't a number, values outside 0 to 1 and empty text revert to the
+                // current position.
+                float f;
+                if (float.TryParse(num_s, out f) && f >= 0 && f <= 1f)
                 {
                     sliderPositions[i] = f;
                     UpdateKnob(i);
@@ -154,11 +154,11 @@ public class ColorPicker : EventReceiver
         if (Utility.HexToColor(colorHexInput.text, out c))
         {
             colorHexInput.image.color = c;
-            SyncColor();
             if (Utility.Luminance(colorHexInput.image.color) > 0.5f)
                 colorHexText.color = Color.black;
             else
                 colorHexText.color = Color.white;
+            SyncColor();
         }
         else
         {

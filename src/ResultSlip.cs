@@ -215,8 +215,8 @@ public class ResultSlip : App
 		viewMode_WinLose = !viewMode_WinLose;
 		foreach (var box in boxes)
 		{
-			box.ToggleWLD(viewMode_WinLose);
 			SyncLeftRight(box);
+			box.ToggleWLD(viewMode_WinLose);
 		}
 	}
 

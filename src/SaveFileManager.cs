@@ -57,6 +57,14 @@ public class SaveFileManager : MonoBehaviour {
         GameObject boxObject;
         int n;
 
+        // Entries whose file is gone are dropped, so a deleted save is no longer listed.
+        for(int i = savefileNames.Count - 1; i >= 0; --i) {
+            if(!fileNames.Any(f => Path.GetFileNameWithoutExtension(f) == savefileNames[i])) {
+                savefileNames.RemoveAt(i);
+                savefiles.RemoveAt(i);
+            }
+        }
+
         for(int i = 0; i < fileNames.Length; ++i) {
             saveName = Path.GetFileNameWithoutExtension(fileNames[i]);
             // Matching is by file name without extension, so saves differing only in extension

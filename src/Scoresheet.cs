@@ -294,12 +294,12 @@ public class Scoresheet : App
 				numberBoxPool.RemoveAt(lastInd);
 				indexBox.buttons[0].gameObject.SetActive(deletionActive);
 				// DeleteRow adds left then right, so taking from the end gives right first; the
-				// first pooled box taken becomes this row's left.
+				// first pooled box taken becomes this row's right.
 				lastInd = moveBoxPool.Count;
-				leftScore = moveBoxPool[lastInd - 1];
+				rightScore = moveBoxPool[lastInd - 1];
 				moveBoxPool.RemoveAt(lastInd - 1);
 				lastInd--;
-				rightScore = moveBoxPool[lastInd - 1];
+				leftScore = moveBoxPool[lastInd - 1];
 				moveBoxPool.RemoveAt(lastInd - 1);
 				moveLeftBox = leftScore.box;
 				moveRightBox = rightScore.box;

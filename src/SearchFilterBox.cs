@@ -79,10 +79,10 @@ public class SearchFilterBox : MonoBehaviour {
                 return false;
             }
 
-            // Relies on the field rejecting non-digits; int.Parse throws on text it cannot read,
-            // or on values past int range.
-            int left = int.Parse(dualInputLeft.text);
-            int right = int.Parse(dualInputRight.text);
+            // Text that is not a number, such as "-" alone or a value past int range, counts as
+            // negative input.
+            int left = int.TryParse(dualInputLeft.text, out left) ? left : -1;
+            int right = int.TryParse(dualInputRight.text, out right) ? right : -1;
 
             if(left < 0 || right < 0) {
                 warningText.SetText(negativeMessage);
@@ -112,7 +112,7 @@ public class SearchFilterBox : MonoBehaviour {
             // The content type is set by SetCommand, so it stands for "this command takes a
             // number".
             if(singleInput.contentType == TMP_InputField.ContentType.IntegerNumber) {
-                int num = int.Parse(singleInput.text);
+                int num = int.TryParse(singleInput.text, out num) ? num : -1;
 
                 if(num < 0) {
                     warningText.SetText(negativeMessage);
@@ -286,7 +286,7 @@ public class SearchFilter {
     /// </summary>
     public string SaveString() {
         char delimiter = '_';
-        // An input containing '_' shifts every field after it when loaded back.
+        // An input containing '_' is joined back by LoadString, as the fields after it are fixed.
         return (((int)command).ToString() + delimiter + ((int)opcode).ToString() + delimiter + not.ToString() + delimiter + and.ToString() + delimiter + input + delimiter + firstNumber.ToString() + delimiter + secondNumber.ToString());
     }
 
@@ -301,7 +301,8 @@ public class SearchFilter {
         opcode = (SearchFilterOperator) int.Parse(split[i++]);
         not = bool.Parse(split[i++]);
         and = bool.Parse(split[i++]);
-        input = split[i++];
+        input = string.Join("_", split, i, split.Length - 6);
+        i = split.Length - 2;
         firstNumber = int.Parse(split[i++]);
         secondNumber = int.Parse(split[i++]);
         if(command >= SearchFilterCommand.Length)

@@ -208,9 +208,9 @@ public class WordViewer : App
 
         if (num_s.Length > 0)
         {
-            // int.Parse throws on text that is not an integer, such as "-" alone or a value beyond
-            // int range; only empty and negative input are handled here.
-            int n = int.Parse(num_s);
+            // Text that is not an integer, such as "-" alone or a value beyond int range, counts as
+            // negative input.
+            int n = int.TryParse(num_s, out n) ? n : -1;
             if (n >= 0)
             {
                 if (displayedWord.rank != n)
@@ -237,7 +237,7 @@ public class WordViewer : App
 
         if (num_s.Length > 0)
         {
-            int n = int.Parse(num_s);
+            int n = int.TryParse(num_s, out n) ? n : -1;
             if (n >= 0)
             {
                 if (displayedWord.score != n)
@@ -270,7 +270,7 @@ public class WordViewer : App
 
         if (num_s.Length > 0)
         {
-            int n = int.Parse(num_s);
+            int n = int.TryParse(num_s, out n) ? n : -1;
             if (n >= 0)
             {
                 if (displayedWord.order != n)

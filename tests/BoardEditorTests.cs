@@ -23,7 +23,7 @@ public class BoardEditorTests
 
         w.Do("press Bonus");
         Assert.False(w.Visible("SquareMult"));
-        w.Do("press RedKnob 580 0", "mouse 100 0", "release 100 0", "type GreenInput 0.25", "type Hex zz", "type SquareBonus/Bonus 9", "press Add Square");
+        w.Do("press RedKnob 580 0", "mouse 100 0", "release 100 0", "type GreenInput 0.25", "type BlueInput -", "type Hex zz", "type SquareBonus/Bonus 9", "press Add Square");
         Assert.Equal(("0.5", "804000"), (w.Field("RedInput"), w.Field("Hex")));
 
         BoardSquareInfo[] used = Usages(w);
@@ -36,13 +36,15 @@ public class BoardEditorTests
         w.Do("press Delete Square");
         Assert.Equal(BoardSquareType.Addition, Usages(w).Single().type);
         Assert.Equal(1, w.All<GUIObject>("SquareParent").Count(g => g.name == "SquarePrefab(Clone)"));
+        w.Do("type SquareMult/Mult -", "press Add Square");
+        Assert.Equal(1, Usages(w).Last().multiplier);
     }
 
     [Fact]
     public void BoardsAreSavedListedLoadedAndDeletedAndTheStandardDefaultLoads()
     {
         using World w = new World();
-        w.Do("open BOARD_EDITOR", "press +", "press Void", "press Add Square", "press Square Back", "type FilenameInput mine", "press Save");
+        w.Do("open BOARD_EDITOR", "press +", "press Void", "type SquareText/Text T_W", "press Add Square", "press Square Back", "type FilenameInput mine", "press Save");
         Assert.Equal("Saved Board!", w.Text("Popup/Message"));
         w.Do("press OK", "press Defaults", "press Standard", "press Load Default", "type FilenameInput std", "press Save", "press OK");
         Assert.Equal(5, w.All<GUIObject>("SquareParent").Count(g => g.name == "SquarePrefab(Clone)"));
@@ -63,7 +65,7 @@ public class BoardEditorTests
         w.Do("press Clear", "type FilenameInput cleared", "press Save", "press OK");
         Assert.All(Saved(w, "cleared").Skip(10), c => Assert.Equal("0", c));
         w.Do("press Manager", "press BoardSaveBar(Clone)#1", "press Load Board");
-        Assert.Equal(1, w.All<GUIObject>("SquareParent").Count(g => g.name == "SquarePrefab(Clone)"));
+        Assert.Equal("T_W", w.All<GUIObject>("SquareParent").Single(g => g.name == "SquarePrefab(Clone)").texts[0].text);
         w.Do("press Manager", "press Delete Board");
         Assert.False(File.Exists(Path.Combine(w.data, "Boards", "mine.txt")));
         Assert.Equal(new[] { "std", "cleared" }, w.All<GUIObject>("ManagerScreen/Content").Where(g => g.name == "BoardSaveBar(Clone)").Select(g => g.texts[0].text));

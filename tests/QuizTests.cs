@@ -217,6 +217,8 @@ public class QuizTests
 
         w.Do("type Rank 5", "type Score -3", "press ViewerSave");
         Assert.Equal(("Score cannot be negative. Reverting to saved value.", "0"), (w.Text("WarningText/Text"), w.Field("Score")));
+        w.Do("type Rank -", "press ViewerSave");
+        Assert.Equal(("Rank cannot be negative. Reverting to saved value.", "5"), (w.Text("WarningText/Text"), w.Field("Rank")));
         w.Do("type Order", "type Definition to_eat", "type Score 7", "press ViewerSave");
         Assert.Equal(("Order cannot be empty. Reverting to saved value.", "0"), (w.Text("WarningText/Text"), w.Field("Order")));
         w.Do("type Tag noun", "press ViewerSave");

@@ -114,6 +114,10 @@ public class ToolTests
         rows[0].buttons[0].onClick.Invoke();
         Assert.Equal(("first", false), (manager.savefileInput.text, rows[1].images[0].gameObject.activeSelf));
 
+        File.Delete(Path.Combine(folder, "first.txt"));
+        manager.SyncSaveFiles();
+        Assert.Equal(new[] { "second" }, w.All<GUIObject>("SaveFileManager").Where(g => g.name == "SaveBox(Clone)").Select(g => g.texts[0].text));
+
         w.Do("press SaveSave", "press SaveLoad", "press SaveDelete", "press SaveBack");
         Assert.Equal(new[] { "SFM_SAVE", "SFM_LOAD", "SFM_DELE", "SFM_BACK" }, app.codes);
     }

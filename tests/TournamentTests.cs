@@ -11,11 +11,13 @@ public class TournamentTests
         using World w = new World();
         w.Do("open CAWPAIR", "press Manage Rounds");
         Assert.False(w.Visible("RoundManagerWindow"));
-        w.Do("press New Tournament", "type NameInput Club", "type DateInput 2026-12-13", "type PlayersInput Ann,1500\\nBob_1600\\nCid\\nDee,1400\\nEve", "press Create", "frames 2");
+        w.Do("press New Tournament", "type NameInput Club", "type DateInput 2026-12-13", "press Create", "frames 2");
+        Assert.True(w.Visible("NewTournamentWindow"));
+        w.Do("type PlayersInput Ann,1500\\nBob_1600\\nCid\\nDee,1400\\nEve\\nFay,", "press Create", "frames 2");
         Assert.Equal(("Club", "2026-12-13", false), (w.Text("TournamentHeader/Name"), w.Text("TournamentHeader/Date"), w.Visible("NewTournamentWindow")));
         Assert.Equal("# Name Wins Games Spread", w.All<GUIObject>("PlayerScroll").Last(g => g.name == "PlayerBox(Clone)").texts.Aggregate("", (a, t) => (a + " " + t.text).Trim()));
         Assert.Equal(new[] { "1 Bob 0 0 0", "2 Ann 0 0 0", "3 Dee 0 0 0" }, Standings(w).Take(3));
-        Assert.Equal(5, Standings(w).Length);
+        Assert.Equal(6, Standings(w).Length);
 
         w.Do("press New Tournament", "type NameInput Club", "press Create", "frames 2");
         Assert.True(w.Visible("NewTournamentWindow"));
@@ -52,8 +54,8 @@ public class TournamentTests
     public void RoundsAreAddedSelectedAsTheActiveRoundAndPaired()
     {
         using World w = Tournament("A\\nB\\nC\\nD");
-        w.Do("type RoundCount 2", "press Add Rounds", "type RoundCount", "press Add Rounds");
-        Assert.Equal(new[] { "0", "1", "2", "3" }, w.All<GUIObject>("RoundScroll").Where(g => g.name == "RoundBox(Clone)").Select(g => g.texts[0].text));
+        w.Do("type RoundCount 2", "press Add Rounds", "type RoundCount", "press Add Rounds", "type RoundCount -", "press Add Rounds");
+        Assert.Equal(new[] { "0", "1", "2", "3", "4" }, w.All<GUIObject>("RoundScroll").Where(g => g.name == "RoundBox(Clone)").Select(g => g.texts[0].text));
         Assert.True(RoundBox(w, 1).images[2].gameObject.activeSelf);
         Assert.Equal(UnityEngine.Color.green, RoundBox(w, 0).images[0].color);
         Assert.Equal("1 4 0 0", Details(w, 1));
