@@ -31,7 +31,7 @@ public class ColorPicker : EventReceiver
     /// A drag of half the screen width moves a knob across its whole range, since the change is
     /// scaled by 2.
     /// </summary>
-    const float SENSITIVTY = 2f;
+    const float SENSITIVITY = 2f;
 
     int knobGrabbed = -1;
 
@@ -182,7 +182,7 @@ public class ColorPicker : EventReceiver
             Vector2 mpos = Input.mousePosition;
             // Horizontal mouse travel since the grab, as a fraction of screen width; Clamp01 keeps
             // the result within the slider.
-            float dx = SENSITIVTY * (mpos.x - mposGrabPoint.x) / (float)Screen.width;
+            float dx = SENSITIVITY * (mpos.x - mposGrabPoint.x) / (float)Screen.width;
             sliderPositions[knobGrabbed] = Mathf.Clamp01(dx + sliderPosGrabPoint);
             UpdateKnob(knobGrabbed);
 

@@ -51,7 +51,7 @@ public class Dragger : MonoBehaviour
     public Vector2 rackTileSize, dragTileSize;
 
     [HideInInspector]
-    public Vector2 dragPrevSize, dragpPrevPosition;
+    public Vector2 dragPrevSize, dragPrevPosition;
 
     [HideInInspector]
     public List<DragTile> placedTiles;
@@ -86,7 +86,7 @@ public class Dragger : MonoBehaviour
                             // Size, position and parent are stored so a drop on no valid square
                             // puts the tile back where it was.
                             dragPrevSize = tile.rect.sizeDelta;
-                            dragpPrevPosition = tile.rect.anchoredPosition;
+                            dragPrevPosition = tile.rect.anchoredPosition;
                             dragPrevParent = tile.rect.parent;
                             // Moving under dragParent lets the tile be drawn above the board and
                             // racks while moving.
@@ -152,7 +152,7 @@ public class Dragger : MonoBehaviour
                 {
                     dragging.rect.sizeDelta = dragPrevSize;
                     dragging.rect.SetParent(dragPrevParent, false);
-                    dragging.rect.anchoredPosition = dragpPrevPosition;
+                    dragging.rect.anchoredPosition = dragPrevPosition;
                 }
 
                 dragging.image.raycastTarget = true;
