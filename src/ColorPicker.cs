@@ -44,9 +44,7 @@ public class ColorPicker : EventReceiver
 
         for (int i = 0; i < NUM_KNOBS; i++)
         {
-            // The cast picks the EventReceiver overload so knob presses reach SquareDown here
-            // rather than an App.
-            knobs[i].StartCall((EventReceiver)this);
+            knobs[i].StartCall(this);
             knobs[i].index = i;
             // The knob centre is kept half a knob width inside each end of its area, e.g. a
             // 20-wide knob on a 200-wide area runs from 10 to 190.
@@ -182,7 +180,7 @@ public class ColorPicker : EventReceiver
             Vector2 mpos = Input.mousePosition;
             // Horizontal mouse travel since the grab, as a fraction of screen width; Clamp01 keeps
             // the result within the slider.
-            float dx = SENSITIVITY * (mpos.x - mposGrabPoint.x) / (float)Screen.width;
+            float dx = SENSITIVITY * (mpos.x - mposGrabPoint.x) / Screen.width;
             sliderPositions[knobGrabbed] = Mathf.Clamp01(dx + sliderPosGrabPoint);
             UpdateKnob(knobGrabbed);
 

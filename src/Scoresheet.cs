@@ -434,23 +434,23 @@ public class Scoresheet : App
 					break;
 				case "LeftName":
 					leftNameBox = ob;
-					leftNameInput = ((RectTransform)leftNameBox.rects[1]).GetComponent<TMP_InputField>();
+					leftNameInput = leftNameBox.rects[1].GetComponent<TMP_InputField>();
 					break;
 				case "RightName":
 					rightNameBox = ob;
-					rightNameInput = ((RectTransform)rightNameBox.rects[1]).GetComponent<TMP_InputField>();
+					rightNameInput = rightNameBox.rects[1].GetComponent<TMP_InputField>();
 					break;
 				case "LeftFinal":
 					leftFinalBox = ob;
-					leftFinalExtra = ((RectTransform)leftFinalBox.rects[1]).GetComponent<TMP_InputField>();
-					leftFinalPenalty = ((RectTransform)leftFinalBox.rects[2]).GetComponent<TMP_InputField>();
-					leftFinalTotal = ((RectTransform)leftFinalBox.rects[3]).GetComponent<TMP_InputField>();
+					leftFinalExtra = leftFinalBox.rects[1].GetComponent<TMP_InputField>();
+					leftFinalPenalty = leftFinalBox.rects[2].GetComponent<TMP_InputField>();
+					leftFinalTotal = leftFinalBox.rects[3].GetComponent<TMP_InputField>();
 					break;
 				case "RightFinal":
 					rightFinalBox = ob;
-					rightFinalExtra = ((RectTransform)rightFinalBox.rects[1]).GetComponent<TMP_InputField>();
-					rightFinalPenalty = ((RectTransform)rightFinalBox.rects[2]).GetComponent<TMP_InputField>();
-					rightFinalTotal = ((RectTransform)rightFinalBox.rects[3]).GetComponent<TMP_InputField>();
+					rightFinalExtra = rightFinalBox.rects[1].GetComponent<TMP_InputField>();
+					rightFinalPenalty = rightFinalBox.rects[2].GetComponent<TMP_InputField>();
+					rightFinalTotal = rightFinalBox.rects[3].GetComponent<TMP_InputField>();
 					break;
 				case "DeleteRowButton":
 					deleteRowButton = ob;
@@ -479,13 +479,13 @@ public class Scoresheet : App
 					break;
 				case "InfoBox":
 					infoBox = ob;
-					tourneyInput = ((RectTransform)infoBox.rects[1]).GetComponent<TMP_InputField>();
-					dateInput = ((RectTransform)infoBox.rects[2]).GetComponent<TMP_InputField>();
-					roundInput = ((RectTransform)infoBox.rects[3]).GetComponent<TMP_InputField>();
+					tourneyInput = infoBox.rects[1].GetComponent<TMP_InputField>();
+					dateInput = infoBox.rects[2].GetComponent<TMP_InputField>();
+					roundInput = infoBox.rects[3].GetComponent<TMP_InputField>();
 					break;
 				case "Notes":
 					notesBox = ob;
-					notesInput = ((RectTransform)notesBox.rects[1]).GetComponent<TMP_InputField>();
+					notesInput = notesBox.rects[1].GetComponent<TMP_InputField>();
 					break;
 				case "TilePrefab":
 					tilePrefab = ob;
@@ -552,10 +552,10 @@ public class ScoresheetRowBox
 	{
 		box = b;
 		index = ind;
-		rackInput = ((RectTransform)b.rects[1]).GetComponent<TMP_InputField>();
-		moveInput = ((RectTransform)b.rects[2]).GetComponent<TMP_InputField>();
-		scoreInput = ((RectTransform)b.rects[3]).GetComponent<TMP_InputField>();
-		totalInput = ((RectTransform)b.rects[4]).GetComponent<TMP_InputField>();
+		rackInput = b.rects[1].GetComponent<TMP_InputField>();
+		moveInput = b.rects[2].GetComponent<TMP_InputField>();
+		scoreInput = b.rects[3].GetComponent<TMP_InputField>();
+		totalInput = b.rects[4].GetComponent<TMP_InputField>();
 	}
 
 	public void Clear()
