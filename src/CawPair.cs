@@ -30,7 +30,7 @@ public class CawPair : App
         roundDetailsBoxes = new List<GUIObject>();
         // The lists are created before the base start call, so they already exist when object
         // assignment fills roundPairOptions during that call.
-        roundPairOptions = new Button[4];
+        roundPairOptions = new Button[PAIR_NUM];
 
         base.StartCall(wc);
 
@@ -375,7 +375,7 @@ public class CawPair : App
 
         // Only the first option pairs players, in list order: 0 with 1, 2 with 3 and so on. Any
         // other option adds nothing.
-        if(roundPairOptionSelected == 0){
+        if(roundPairOptionSelected == PAIR_KOTH){
             for(int i = 0; i + 1 < round.players.Length; i+= 2){
                 RoundGame game = new RoundGame();
                 game.starter = round.players[i];

@@ -38,9 +38,9 @@ public class ColorPicker : EventReceiver
     public void StartCall(App a)
     {
         parent = a;
-        sliderPositions = new float[3];
-        minPositions = new float[3];
-        maxPositions = new float[3];
+        sliderPositions = new float[NUM_KNOBS];
+        minPositions = new float[NUM_KNOBS];
+        maxPositions = new float[NUM_KNOBS];
 
         for (int i = 0; i < NUM_KNOBS; i++)
         {

@@ -168,10 +168,10 @@ public class QuizSettings : App
 
                     // Array slots must match the ASK_ constants, because click listeners pass the
                     // slot index as the option value.
-                    askOptTabs[0] = ask_alpha;
-                    askOptTabs[1] = ask_def;
-                    askOptTabs[3] = ask_tag;
-                    askOptTabs[2] = ask_word;
+                    askOptTabs[ASK_ALPHA] = ask_alpha;
+                    askOptTabs[ASK_DEF] = ask_def;
+                    askOptTabs[ASK_TAG] = ask_tag;
+                    askOptTabs[ASK_WORD] = ask_word;
 
                     // Copying j into ind gives each listener its own index; capturing j directly
                     // would make every listener share the loop variable.
@@ -197,10 +197,10 @@ public class QuizSettings : App
                     }
 
                     // Slots follow the ANS_ constants, not the order of the buttons in the scene.
-                    ansOptTabs[2] = ans_hook;
-                    ansOptTabs[3] = ans_tag;
-                    ansOptTabs[1] = ans_noyes;
-                    ansOptTabs[0] = ans_word;
+                    ansOptTabs[ANS_HOOK] = ans_hook;
+                    ansOptTabs[ANS_TAG] = ans_tag;
+                    ansOptTabs[ANS_NOYES] = ans_noyes;
+                    ansOptTabs[ANS_WORD] = ans_word;
 
                     for(int j=0 ; j<count ; j++) {
                         int ind = j;
@@ -229,11 +229,11 @@ public class QuizSettings : App
 
                     // Slots follow the DIFF_ constants; SetDifficultyOptionTab indexes this array
                     // by those constants.
-                    diffOptTabs[3] = diff_hideNum;
-                    diffOptTabs[1] = diff_wrong;
-                    diffOptTabs[0] = diff_hint;
-                    diffOptTabs[2] = diff_mark;
-                    diffOptTabs[4] = diff_phony;
+                    diffOptTabs[DIFF_HIDENUM] = diff_hideNum;
+                    diffOptTabs[DIFF_WRONG] = diff_wrong;
+                    diffOptTabs[DIFF_HINT] = diff_hint;
+                    diffOptTabs[DIFF_MARK] = diff_mark;
+                    diffOptTabs[DIFF_PHONY] = diff_phony;
 
                     // The rect positions are fixed: 1 and 2 are the hint and wrong groups, and 3
                     // to 6 are the per-answer and per-quiz inputs.
@@ -273,15 +273,15 @@ public class QuizSettings : App
 
                     // Slots follow the QN_ constants; slots 6 to 8 are the amount tabs and 0 to 5
                     // are the priorities.
-                    qnOptTabs[3] = qn_correct;
-                    qnOptTabs[6] = qn_high;
-                    qnOptTabs[7] = qn_low;
-                    qnOptTabs[1] = qn_quiz;
-                    qnOptTabs[4] = qn_rank;
-                    qnOptTabs[5] = qn_score;
-                    qnOptTabs[0] = qn_time;
-                    qnOptTabs[2] = qn_wrong;
-                    qnOptTabs[8] = qn_zero;
+                    qnOptTabs[QN_CORRECT] = qn_correct;
+                    qnOptTabs[QN_HIGH] = qn_high;
+                    qnOptTabs[QN_LOW] = qn_low;
+                    qnOptTabs[QN_QUIZ] = qn_quiz;
+                    qnOptTabs[QN_RANK] = qn_rank;
+                    qnOptTabs[QN_SCORE] = qn_score;
+                    qnOptTabs[QN_TIME] = qn_time;
+                    qnOptTabs[QN_WRONG] = qn_wrong;
+                    qnOptTabs[QN_ZERO] = qn_zero;
 
                     for(int j=0 ; j<count ; j++) {
                         int ind = j;

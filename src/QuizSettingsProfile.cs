@@ -23,10 +23,10 @@ public class QuizSettingsProfile {
         numQuestions = 50;
         totalTime = answerTime = 0;
         /* Wrong and Hint has default settings */
-        wrongPerAns = 3;
-        wrongPerQuiz = 0;
-        hintPerAns = 2;
-        hintPerQuiz = 0;
+        wrongPerAns = QuizSettings.DEFAULT_WRONG_ANS;
+        wrongPerQuiz = QuizSettings.DEFAULT_WRONG_QUIZ;
+        hintPerAns = QuizSettings.DEFAULT_HINT_ANS;
+        hintPerQuiz = QuizSettings.DEFAULT_HINT_QUIZ;
         allowHints = allowMark = true;
         hideNumAns = false;
         allowWrong = true;
@@ -34,9 +34,8 @@ public class QuizSettingsProfile {
         askOption = 0;
         answerOption = 0;
 
-        // -1 matches QuizSettings.QN_NULL.
-        questionPriority = -1; /* -1 = null */
-        questionPriorityAmount = -1;
+        questionPriority = QuizSettings.QN_NULL;
+        questionPriorityAmount = QuizSettings.QN_NULL;
     }
 
 }

@@ -657,9 +657,7 @@ public class Quizzer : App {
                             else {
                                 numAnagramText.SetText( "Anagrams: " + ansAnags.ToString() + " / " + numAnags.ToString() );
                             }
-                            // Status 2 selects the skip icon in the history bar, following the
-                            // STATUS_ constants.
-                            AddHistory( closeAns.HistoryString(), 2 );
+                            AddHistory( closeAns.HistoryString(), STATUS_SKIP );
                             yield return CorrectResultCRT( false );
                             ReturnTiles();
                         }
@@ -746,23 +744,23 @@ public class Quizzer : App {
                             if ( result == RESULT_CORRECT || result == RESULT_ALL_CORRECT ) {
                                 corAnags += 1;
                                 ansWord.Answer( true, wordCrow.activeListbox );
-                                AddHistory( ansWord.HistoryString(), 1 );
+                                AddHistory( ansWord.HistoryString(), STATUS_CORRECT );
                                 yield return CorrectResultCRT( true );
                             } else if ( result == RESULT_CORRECT_AFTER_WRONG) {
                                 ansWord.Answer( true, wordCrow.activeListbox );
                                 // Half credit: a 3-anagram question with two clean answers and one
                                 // after a mistake gives 2.5.
                                 corAnags += 0.5f;
-                                AddHistory( ansWord.HistoryString(), 1 );
+                                AddHistory( ansWord.HistoryString(), STATUS_CORRECT );
                                 yield return CorrectResultCRT( true );
                             } else if ( result == RESULT_CORRECT_UNCREDITED ) {
                                 ansWord.Answer( false, wordCrow.activeListbox );
-                                AddHistory( ansWord.HistoryString(), 0 );
+                                AddHistory( ansWord.HistoryString(), STATUS_WRONG );
                                 yield return CorrectResultCRT( true );
                             }
                             else {
                                 ansWord.Answer( false, wordCrow.activeListbox );
-                                AddHistory( ansWord.HistoryString(), 0 );
+                                AddHistory( ansWord.HistoryString(), STATUS_WRONG );
                                 yield return CorrectResultCRT( false );
                             }
                             marked = 0;
@@ -1355,7 +1353,7 @@ public class Quizzer : App {
         switch ( code ) {
             case QUIZCOMP_BACK: {
                 quizComplete.Active( false );
-                wordCrow.OpenApp( 0 );
+                wordCrow.OpenApp( (int)App.APP.QUIZZER );
                 break;
             }
             case QUIZCOMP_REGEN: {

@@ -85,9 +85,9 @@ public class ResultBannerBox : MonoBehaviour {
 
     public void ToggleWinStatus() {
         // Cycles win to draw to loss and back to win; any value other than 1 or 0 counts as loss.
-        if(winStatus == 1)
+        if(winStatus == ResultSlip.WIN)
             Draw();
-        else if(winStatus == 0)
+        else if(winStatus == ResultSlip.DRAW)
             Loss();
         else
             Win();
@@ -102,28 +102,28 @@ public class ResultBannerBox : MonoBehaviour {
     /// Only 1 gives a win and 0 a draw; every other value is shown as a loss.
     /// </summary>
     public void SyncStatus() {
-        if(winStatus == 1)
+        if(winStatus == ResultSlip.WIN)
             Win();
-        else if(winStatus == 0)
+        else if(winStatus == ResultSlip.DRAW)
             Draw();
         else
             Loss();
     }
 
     public void Win() {
-        winStatus = 1;
+        winStatus = ResultSlip.WIN;
         resultBG.color = ResultSlip.WIN_COLOR;
         resultText.SetText("W");
     }
 
     public void Loss() {
-        winStatus = -1;
+        winStatus = ResultSlip.LOSS;
         resultBG.color = ResultSlip.LOSS_COLOR;
         resultText.SetText("L");
     }
 
     public void Draw() {
-        winStatus = 0;
+        winStatus = ResultSlip.DRAW;
         resultBG.color = ResultSlip.DRAW_COLOR;
         resultText.SetText("D");
     }

@@ -112,7 +112,7 @@ public class Scoresheet : App
 		});
 		judgeButton.buttons[0].onClick.AddListener(() =>
 		{
-			wordCrow.OpenApp(7, false, true);
+			wordCrow.OpenApp((int)App.APP.WORD_JUDGE, false, true);
 		});
 		deleteRowButton.buttons[0].onClick.AddListener(() =>
 		{
@@ -120,7 +120,7 @@ public class Scoresheet : App
 		});
 		nestButton.buttons[0].onClick.AddListener(() =>
 		{
-			wordCrow.OpenApp(10, true, false);
+			wordCrow.OpenApp((int)App.APP.MENU, true, false);
 		});
 		numberBoxAdd.buttons[0].onClick.AddListener(() =>
 		{
