@@ -89,14 +89,14 @@ public class Board : SaveData
             squares[xind,yind].Set(info);
 
             if(cornerX != xind){
-                squares[width - 1 - xind,yind].Set(info);
+                squares[cornerX,yind].Set(info);
             }
             if(cornerY != yind){
-                squares[xind,height - 1 - yind].Set(info);
+                squares[xind,cornerY].Set(info);
             }
             // The opposite corner is always written; on the centre square it is the same cell
             // again, which is harmless.
-            squares[width - 1 - xind,height - 1 - yind].Set(info);
+            squares[cornerX,cornerY].Set(info);
 
             // The diagonal pass runs with flip false so it cannot recurse again; it indexes with
             // swapped coordinates, so it assumes a square board.
@@ -169,7 +169,7 @@ public class Board : SaveData
         int un = int.Parse(list[4]);
         Init(width, height);
         usedSquares.Clear();
-        int ind = 0 + 5;
+        int ind = 5;
         for(int i = 0; i < un; i++){
             // Usage lines must come before the cell lines, matching the save order.
             usedSquares.Add(new BoardSquareInfo(list[ind], true));

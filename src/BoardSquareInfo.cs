@@ -67,8 +67,7 @@ public class BoardSquareInfo
         char c = '_';
         // Fields are joined with underscores; the label comes last, so one that contains an
         // underscore is joined back on load.
-        string str = "" + ((int)type).ToString() + c + multiplier.ToString() + c + bonus.ToString() + c + color.r.ToString(CultureInfo.InvariantCulture) + c + color.g.ToString(CultureInfo.InvariantCulture) + c + color.b.ToString(CultureInfo.InvariantCulture) + c + text;
-        return str;
+        return ((int)type).ToString() + c + multiplier.ToString() + c + bonus.ToString() + c + color.r.ToString(CultureInfo.InvariantCulture) + c + color.g.ToString(CultureInfo.InvariantCulture) + c + color.b.ToString(CultureInfo.InvariantCulture) + c + text;
     }
     public void LoadString(string str){
         usageIndex = int.Parse(str);

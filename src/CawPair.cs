@@ -594,11 +594,10 @@ public class CawPair : App
     public override void AssignObjects(){
         for(int i = 0; i < objects.Count; i++){
             GUIObject obj = objects[i];
-            string str = obj.name;
 
-            switch(str){
+            switch(obj.name){
                 case "SaveFileManager":
-                    saveFileManager = objects[i].GetComponent<SaveFileManager>();
+                    saveFileManager = obj.GetComponent<SaveFileManager>();
                     break;
                 case "Back":
                     backButton = obj;
@@ -634,7 +633,7 @@ public class CawPair : App
                     saveButton = obj;
                     break;
                 case "FilenameInput":
-                    filenameInput = objects[i].GetComponent<TMP_InputField>();
+                    filenameInput = obj.GetComponent<TMP_InputField>();
                     break;
 
                 case "RoundScroll":

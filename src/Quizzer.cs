@@ -1100,12 +1100,11 @@ public class Quizzer : App {
                     int max = -1; // max is general "how close"
                     int score = 0; // scores running total
                     string chkr; // checker word
-                    string cA = answerWord;
                     for ( i = 0; i < numVars; i++ ) {
                         score = 0;
                         chkr = activeQuestion.words[ i ].word;
-                        for ( j = 0; j < cA.Length; j++ ) {
-                            if(cA[ j ] == chkr[ j ] ) {
+                        for ( j = 0; j < answerWord.Length; j++ ) {
+                            if(answerWord[ j ] == chkr[ j ] ) {
                                 score++;
                             }
                         }

@@ -83,7 +83,7 @@ public class SaveFileManager : MonoBehaviour {
                 box = savefileBoxes[i];
                 boxObject = box.gameObject;
             } else { //New box
-                boxObject = Instantiate(savefileBoxPrefab.gameObject, contentRect);
+                boxObject = Instantiate(savefileBoxPrefab, contentRect);
                 box = boxObject.GetComponent<GUIObject>();
                 savefileBoxes.Add(box);
                 // Copying the loop variable makes each listener keep its own row index.
