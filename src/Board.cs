@@ -135,16 +135,16 @@ public class Board : SaveData
     /// = 12 strings.
     /// </summary>
     public override string[] SaveStringsArray(){
-        int num = width * height;
-        int un = usedSquares.Count;
+        int cellCount = width * height;
+        int usageCount = usedSquares.Count;
         int basenum = 5;
-        string[] strings = new string[num + basenum + un];
+        string[] strings = new string[cellCount + basenum + usageCount];
         strings[0] = width.ToString();
         strings[1] = height.ToString();
         strings[2] = starterX.ToString();
         strings[3] = starterY.ToString();
-        strings[4] = un.ToString();
-        for(int i = 0; i < un; i++){
+        strings[4] = usageCount.ToString();
+        for(int i = 0; i < usageCount; i++){
             strings[basenum] = usedSquares[i].SaveStringUsage();
             basenum++;
         }
@@ -166,11 +166,11 @@ public class Board : SaveData
         height = int.Parse(list[1]);
         starterX = int.Parse(list[2]);
         starterY = int.Parse(list[3]);
-        int un = int.Parse(list[4]);
+        int usageCount = int.Parse(list[4]);
         Init(width, height);
         usedSquares.Clear();
         int ind = 5;
-        for(int i = 0; i < un; i++){
+        for(int i = 0; i < usageCount; i++){
             // Usage lines must come before the cell lines, matching the save order.
             usedSquares.Add(new BoardSquareInfo(list[ind], true));
             ind++;

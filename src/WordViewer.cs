@@ -201,7 +201,7 @@ public class WordViewer : App
     public void SaveWord()
     {
         // Counts how many fields differ from the stored Word; zero means there is nothing to save.
-        int num = 0;
+        int changes = 0;
         warningText.texts[0].SetText("");
 
         string num_s = rankInput.text;
@@ -216,7 +216,7 @@ public class WordViewer : App
                 if (displayedWord.rank != n)
                 {
                     displayedWord.rank = n;
-                    num++;
+                    changes++;
                 }
             }
             else
@@ -243,7 +243,7 @@ public class WordViewer : App
                 if (displayedWord.score != n)
                 {
                     displayedWord.score = n;
-                    num++;
+                    changes++;
                 }
             }
             else
@@ -276,7 +276,7 @@ public class WordViewer : App
                 if (displayedWord.order != n)
                 {
                     displayedWord.order = n;
-                    num++;
+                    changes++;
                 }
             }
             else
@@ -302,18 +302,18 @@ public class WordViewer : App
         defInput.text = defInput.text.Replace("_", "");
         if (displayedWord.definition != defInput.text)
         {
-            num++;
+            changes++;
             displayedWord.definition = defInput.text;
         }
 
         tagInput.text = tagInput.text.Replace("_", "");
         if (displayedWord.tags != tagInput.text)
         {
-            num++;
+            changes++;
             displayedWord.tags = tagInput.text;
         }
 
-        if (num > 0)
+        if (changes > 0)
         {
             // Any warning blocks the save, even when other fields changed; those accepted changes
             // stay on the in-memory Word until a later save.
